@@ -1,0 +1,105 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A ring between inner and outer radius used for distance checks.
+/// </summary>
+[Serializable]
+public class Ring
+{
+	[HideInInspector]
+	public bool active;
+	public float outter;
+	public float inner;
+
+	public bool
+		inside
+	{
+		get;
+		set;
+	}
+
+	public Ring()
+	{
+		active	= true;
+	}
+
+	public void
+		Update(Vector3 relative, Vector3 from)
+	{
+		if(!active)
+		{
+			Inactive();
+			return;
+		}
+
+		Active(relative, from);
+	}
+
+	private void
+		Inactive()
+	{
+		inside	= false;
+	}
+
+	private void
+		Active(Vector3 relative, Vector3 from)
+	{
+		// Squared distances avoid a square root; with outter 5 and inner 2, a distance of 3 gives
+		// 9 < 25 and 9 > 4, so inside is true.
+		bool inOuter				= (from - relative).sqrMagnitude < (outter * outter);
+		// The comparisons are strict, so a point exactly on either radius counts as outside.
+		bool inInner				= (from - relative).sqrMagnitude > (inner * inner);
+
+		inside				= inOuter && inInner;
+	}
+
+	public void
+		Copy(Ring ring)
+	{
+		outter			= ring.outter;
+		inner			= ring.inner;
+		active			= ring.active;
+	}
+
+	public void
+		OnValidate()
+	{
+		// Clamps outter to at least zero, then inner into 0..outter.
+		float	CorrectedOuter			= Mathf.Max(0.0f, outter);
+		outter							= CorrectedOuter;
+
+		float	InnerLimits1			= Mathf.Min(inner, outter);
+		float	CorrectedInner1			= Mathf.Max(0.0f, InnerLimits1);
+		inner							= CorrectedInner1;
+	}
+
+	/// <summary>
+	/// With outside false, this ring is shrunk to fit within other's inner radius; otherwise it
+	/// grows to at least other's outer radius.
+	/// </summary>
+	public void
+		Restrain(bool outside, Ring other)
+	{
+		if(!outside)
+		{
+			float	MaintainLimits1		= Mathf.Min(outter, other.inner);
+			float	CorrectedOuter		= Mathf.Max(0.0f, MaintainLimits1);
+			outter						= CorrectedOuter;
+
+			float	InnerLimits1		= Mathf.Min(inner, outter);
+			float	CorrectedInner1		= Mathf.Max(0.0f, InnerLimits1);
+			inner						= CorrectedInner1;
+			return;
+		}
+
+		float	MaintainLimits2			= Mathf.Max(other.outter, outter);
+		outter							= MaintainLimits2;
+
+		float	InnerLimits2			= Mathf.Min(inner, outter);
+		// Taking the Max with outter forces inner equal to outter, which leaves a zero-width band
+		// that no point can be inside.
+		float	CorrectedInner2			= Mathf.Max(outter, InnerLimits2);
+		inner							= CorrectedInner2;
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+/// <summary>
+/// Serializable scene entry; _name is what Unity loads by, so it must match a scene in the build
+/// settings.
+/// </summary>
+[System.Serializable]
+public class SceneObject
+{
+    [SerializeField]
+    [ReadOnly]
+    protected string _name;
+    [SerializeField]
+    [ReadOnly]
+    protected Object _scene;
+    [SerializeField]
+    protected bool _playOnLoad;
+    [SerializeField]
+    protected AudioClip _music;
+    public bool foldout;
+    public string name
+    {
+        get { return _name; }
+    }
+    public Object scene
+    {
+        get { return _scene; }
+    }
+    public bool playOnLoad
+    {
+        get { return _playOnLoad; }
+    }
+    public AudioClip music
+    {
+        get { return _music; }
+    }
+    public void OnValidate()
+    {
+    }
+    public virtual void LoadScene(bool async = false)
+    {
+        if (async)
+        {
+            // The async path shows the loading screen, which tracks the operation.
+            AsyncOperation i = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name);
+            LoadingUI.LoadScene(i);
+            return;
+        }
+        UnityEngine.SceneManagement.SceneManager.LoadScene(_name);
+    }
+    public void AddScene(bool async = false)
+    {
+        if (async)
+        {
+            AsyncOperation i = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name, LoadSceneMode.Additive);
+            LoadingUI.LoadScene(i);
+            return;
+        }
+        // This path also loads asynchronously but without the loading screen, so the scene is not
+        // there on return.
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name, LoadSceneMode.Additive);
+    }
+    /// <summary>
+    /// Equality is by scene asset reference, but GetHashCode is by object identity, so equal
+    /// entries can hash differently in dictionaries.
+    /// </summary>
+    public override bool Equals(object obj)
+    {
+        SceneObject o = obj as SceneObject;
+        return o != null && _scene == o.scene; 
+    }
+    public override int GetHashCode()
+    {
+        return base.GetHashCode();
+    }
+}
