@@ -15,6 +15,11 @@ public enum F {
 	WeaponStore,
 	Missiles,
 	LevelSelect,
+	Player,
+	LevelManager,
+	RootCamera,
+	UIMobile,
+	Camera,
 }
 
 public class Finder : MonoBehaviour {

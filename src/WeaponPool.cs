@@ -34,6 +34,17 @@ public class WeaponPoolValue
 			Create ();
 		return instance.GetComponent<T> ();
 	}
+	/// <summary>
+	/// The one instance, created on first use; the GameObject itself when T is GameObject.
+	/// </summary>
+	public T Get<T> () where T : Object
+	{
+		if (null == instance)
+			Create ();
+		if (typeof (T) == typeof (GameObject))
+			return instance as T;
+		return instance.GetComponent<T> ();
+	}
 	public void Create ()
 	{
 		instance = Object.Instantiate (original, transform) as GameObject;

@@ -1,0 +1,7 @@
+public enum EntityShape
+{
+    None,
+    Capsule,
+    Box,
+    Sphere,
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IDamage {
+	void AddDamage(int value, Vector3 direction);
+}

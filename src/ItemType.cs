@@ -1,0 +1,7 @@
+public enum ItemType {
+	Ammo,
+	ThrowableAmmo,
+	Health,
+	Currency,
+	KatanaSpecial,
+}

@@ -1,0 +1,7 @@
+public enum WeaponClass {
+	None,
+	Melee,
+	Handgun,
+	Rifle,
+	Other,
+}

@@ -1,0 +1,5 @@
+public enum WeaponType {
+	melee,
+	firearm,
+	throwable,
+}

@@ -1,0 +1,11 @@
+// Stand-in for the PostProcessing stack's GraphicsUtils: destroying the materials it made.
+namespace UnityEngine.PostProcessing
+{
+    public static class GraphicsUtils
+    {
+        public static void Destroy(Object obj)
+        {
+            if (obj != null) Object.Destroy(obj);
+        }
+    }
+}
