@@ -289,6 +289,7 @@ namespace Example
         static void Arena(params WaveValue[] waves)
         {
             Game(false);
+            GameObject finder = Go("Finder");
             Physics.IgnoreLayerCollision(ShotLayer, PlayerLayer);
             Physics.IgnoreLayerCollision(ShotLayer, ItemLayer);
             Physics.IgnoreLayerCollision(EnemyLayer, ItemLayer);
@@ -303,7 +304,7 @@ namespace Example
             // Player
             GameObject player = Go("Player").Layer(PlayerLayer);
             player.tag = "Player";
-            player.Sphere(0.5f, false);
+            player.Sphere(0.5f, false, 1f);
             player.AddComponent<Animator>();
             Player playerScript = player.Add<Player>("handPoint", Go("Hand", player.transform).At(0.4f, 1f, 0.5f).transform);
             Go("Player Spawn").At(0f, 0f, 0f).Add<SpawnPoint>("objectType", SpawnPoint.ObjectType.Player);
@@ -363,10 +364,12 @@ namespace Example
             // Props
             Pickup("Shotgun Pickup", null, WeaponID.Shotgun).At(4f, 0f, 4f);
             GameObject barrel = Go("Barrel").At(-4f, 0f, 4f);
-            barrel.AddComponent<BoxCollider>();
+            BoxCollider box = barrel.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(1f, 2f, 1f);
             barrel.Add<ExplosiveDamageable>("health", 20, "explosionValues", Values(30, 3f, 5f));
 
-            Go("Finder").Add<Finder>("objects", new List<FinderObject>
+            finder.Add<Finder>("objects", new List<FinderObject>
             {
                 Key(player, F.Player), Key(levelManager, F.LevelManager), Key(rootCamera, F.RootCamera),
                 Key(gameplayUI.gameObject, F.UIMobile), Key(mainCamera, F.Camera),
@@ -433,14 +436,14 @@ namespace Example
         {
             GameObject go = Go(tag + " Drop", prefabs).Layer(ItemLayer);
             go.tag = tag;
-            go.Sphere(0.5f, true);
+            go.Sphere(1f, true);
             return go;
         }
 
         static GameObject Pickup(string name, Transform parent, WeaponID id)
         {
             GameObject go = Go(name, parent).Layer(ItemLayer);
-            go.Sphere(0.5f, true);
+            go.Sphere(1f, true);
             go.Add<WeaponPickup>("type", id == WeaponID.Katana ? WeaponType.melee : WeaponType.firearm, "id", id);
             return go;
         }
@@ -510,7 +513,7 @@ namespace Example
         static WavePoolValue Enemy(AIType type, Transform prefabs, AIBehaviour behaviour)
         {
             GameObject go = Go(type.ToString(), prefabs).Layer(EnemyLayer);
-            go.Sphere(0.5f, false);
+            go.Sphere(0.5f, false, 1f);
             go.Add<EntityAI>("speed", 2f);
             GameObject body = Go(type + " Body", go.transform);
             Animator animator = body.AddComponent<Animator>();
