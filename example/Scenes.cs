@@ -292,6 +292,7 @@ namespace Example
             GameObject finder = Go("Finder");
             Physics.IgnoreLayerCollision(ShotLayer, PlayerLayer);
             Physics.IgnoreLayerCollision(ShotLayer, ItemLayer);
+            Physics.IgnoreLayerCollision(ShotLayer, ShotLayer);
             Physics.IgnoreLayerCollision(EnemyLayer, ItemLayer);
             Transform prefabs = Prefabs();
 
@@ -471,7 +472,7 @@ namespace Example
         {
             GameObject go = Go("Grenade Projectile", prefabs);
             go.Add<Grenade>("force", new Vector3(0f, 4f, 8f), "physics", go.AddComponent<Rigidbody>(), "trail", go.AddComponent<TrailRenderer>(),
-                "audioClip", boom, "explosionValues", Values(40, 3f, 6f), "time", 1.5f, "_renderer", go.AddComponent<MeshRenderer>());
+                "audioClip", boom, "explosionValues", Values(40, 3f, 6f), "time", 1f, "_renderer", go.AddComponent<MeshRenderer>());
             return go;
         }
 

@@ -76,6 +76,7 @@ public class Level : SceneObject
 	public void LoadData()
     {
         _unlocked = PlayerPrefsX.GetBool(unlockedKey);
+        _infinite = PlayerPrefsX.GetBool(infiniteKey);
         stars = PlayerPrefs.GetInt(starsKey);
         score = PlayerPrefs.GetInt(scoreKey);
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerAnimator : MonoBehaviour
 {
-	protected PlayerAnimator.AnimatorManager animManager = new PlayerAnimator.AnimatorManager();
+	protected AIAnimator.AnimatorManager animManager = new AIAnimator.AnimatorManager();
 
 	/// <summary>
 	/// The equipped IDs per class, read from the saved loadout by PlayerWeapons.
@@ -27,39 +26,4 @@ public class PlayerAnimator : MonoBehaviour
 	/// </summary>
 	public WeaponHolster throwable { get; protected set; }
 	public Weapon activeWeapon { get; protected set; }
-
-	[Serializable]
-	public class AnimatorManager
-	{
-		[SerializeField]
-		protected Animator _animator;
-
-		public Animator animator { get { return _animator; } }
-
-		public static string Walk = "Walk";
-		/// <summary>
-		/// Animator.StringToHash(Walk); the animator is always called with the ID.
-		/// </summary>
-		public static int	 WalkID = 765711723;
-
-		public void Initialize(Animator animator)
-		{
-			_animator = animator;
-		}
-
-		/// <summary>
-		/// Does nothing when the player has no animator.
-		/// </summary>
-		public void SetWalk(bool value)
-		{
-			if (null == _animator) { return; }
-			_animator.SetBool(WalkID, value);
-		}
-
-		public bool GetWalk()
-		{
-			if (null == _animator) { return false; }
-			return _animator.GetBool(WalkID);
-		}
-	}
 }

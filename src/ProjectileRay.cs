@@ -20,7 +20,7 @@ public class ProjectileRay : Projectile, IProjectile {
 
 	void Update() {
 		// The collider stays on only during the frame the object was enabled in.
-		if(Time.frameCount > frame) UnsetCollision();
+		if(Time.frameCount > frame && _collider.enabled) UnsetCollision();
 	}
 
 	void SetCollision(Vector3 start,Vector3 point)

@@ -141,7 +141,7 @@ public class TutorialUI : TutorialAnimator {
 	public void EndButtons() {
 		nextAction -= EndButtons;
 
-		for(int i = 0; i < index.Length; i++) {
+		for(int i = index.Length - 1; i >= 0; i--) {
 			buttons[i].SetSiblingIndex(index[i]);
 		}
 

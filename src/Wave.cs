@@ -182,7 +182,7 @@ public class Wave : WaveMethods
 			SpawnEndless ();
 			RemoveInactive ();
 
-			gameplayUI.Monsters = Count;
+			gameplayUI.Monsters = activeAIs.Count;
 		};
 		spawnEndless.onCondition = () => {
 			// Equality, not >=, so kills must land exactly on max; extra AddKill calls would keep

@@ -31,7 +31,8 @@ namespace UnityEngine
         float _clipEnd;
         float _oneShotEnd = float.NegativeInfinity;
 
-        public AudioClip clip { get { return _clip; } set { _clip = value; } }
+        // A new clip stops the one playing, as in Unity.
+        public AudioClip clip { get { return _clip; } set { if (_clip != value) _playing = false; _clip = value; } }
         public float volume { get { return _volume; } set { _volume = Math.Clamp(value, 0f, 1f); } }
         public float pitch { get { return _pitch; } set { _pitch = value; } }
         public bool loop { get { return _loop; } set { _loop = value; } }
