@@ -278,7 +278,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static Scene.Data building;
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>False while a scene is being built: objects wait for their messages.</summary>
         internal static bool Awake { get { return building == null; } }
@@ -316,11 +316,11 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string name, int args)
         {
-            if (methods.TryGetValue((type, name), out MethodInfo m)) return m;
+            if (methods.TryGetValue((type, name, args), out MethodInfo m)) return m;
             for (Type t = type; t != null && t != typeof(Object) && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= args && !x.IsGenericMethod);
-            methods[(type, name)] = m;
+            methods[(type, name, args)] = m;
             return m;
         }
 
