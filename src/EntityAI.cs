@@ -4,9 +4,8 @@ using UnityEngine;
 /// Moves an enemy on the ground in a straight line to its target (there is no navmesh), facing
 /// where it goes.
 /// </summary>
-public class EntityAI : MonoBehaviour
+public class EntityAI : EntityTransform
 {
-	private Vector3 target;
 	/// <summary>
 	/// Flat (y = 0) and normalised; zero when the target is straight above or below.
 	/// </summary>
@@ -18,8 +17,6 @@ public class EntityAI : MonoBehaviour
 	/// True while the last NavUpdate moved the enemy.
 	/// </summary>
 	public bool isMoving { get; private set; }
-	public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-	public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 	private void OnDisable()
 	{
@@ -29,7 +26,6 @@ public class EntityAI : MonoBehaviour
 
 	public void CalculatePath(Vector3 target)
 	{
-		this.target = target;
 		direction = target - position;
 		direction.y = 0f;
 		direction = direction.normalized;
