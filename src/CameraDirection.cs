@@ -22,7 +22,6 @@ public class CameraDirection : MonoBehaviour {
     public Vector3 DirectionXZ(Vector3 from)
     {
         //transform.forward is equal to camera forward
-        Vector3 local = transform.forward * from.z + transform.right * from.x;
-        return transform.InverseTransformDirection(local);
+        return transform.forward * from.z + transform.right * from.x;
     }
 }

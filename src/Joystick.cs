@@ -58,12 +58,12 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         Axis = Vector3.zero;
     }
     /// <summary>
-    /// Distance must be non-zero. With distance 100 and the knob at (50, 0), Axis becomes (-0.5, 0,
+    /// Distance must be non-zero. With distance 100 and the knob at (50, 0), Axis becomes (0.5, 0,
     /// 0); screen y maps to z.
     /// </summary>
     public void UpdateValue(Vector3 value)
     {
-        var direction = -value;
+        var direction = value;
 
         direction /= distance;
         Axis = new Vector3(direction.x, 0f, direction.y);

@@ -113,6 +113,10 @@ public class LevelSelect : MonoBehaviour
 
         // Separate normal and endless buttons appear only for an unlocked level with endless mode;
         // otherwise the level button itself loads the normal level, and only when unlocked.
+        // Every handler is removed first, so each is bound at most once.
+        infiniteModeButton.up -= LoadEndlessMode;
+        normalModeButton.up -= LoadLevel;
+        buttonLevel.up -= LoadLevel;
         if (level.unlocked && level.infinite) {
             infiniteModeButton.up += LoadEndlessMode;
             normalModeButton.up += LoadLevel;
@@ -120,16 +124,11 @@ public class LevelSelect : MonoBehaviour
             normalModeButton.gameObject.SetActive(true);
         }
         else {
-            infiniteModeButton.up -= LoadEndlessMode;
-            normalModeButton.up -= LoadLevel;
             infiniteModeButton.gameObject.SetActive(false);
             normalModeButton.gameObject.SetActive(false);
 
             if (level.unlocked) {
                 buttonLevel.up += LoadLevel;
-            }
-            else {
-                buttonLevel.up -= LoadLevel;
             }
         }
         lockpad.SetActive(!level.unlocked);

@@ -209,8 +209,7 @@ public class Page3D : MonoBehaviour
         if (null != onSelected)
             onSelected(selected, false);
 
-        // Moves to Z 1, not back to 0 as InternalUnselect does.
-        selected.DOLocalMoveZ(1, 0.25f).SetEase(Ease.OutQuad);
+        selected.DOLocalMoveZ(0, 0.25f).SetEase(Ease.OutQuad);
         selected = null;
 
         selectedIndex = -1;

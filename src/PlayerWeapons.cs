@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class PlayerWeapons : PlayerAnimator
 {
+    // The handler each picked-up weapon got, so RemoveWeapon takes the same one off.
+    private Dictionary<Weapon, Weapon.OnWeaponBroke> removeHandlers = new Dictionary<Weapon, Weapon.OnWeaponBroke>();
+
     /// <summary>
     /// Reads the first saved ID per class; a missing or empty saved array falls back to Stick,
     /// Pistol and Rifle, so every holster always gets a weapon.
@@ -122,19 +125,17 @@ public class PlayerWeapons : PlayerAnimator
         SelectWeapon(weapon.weaponClass);
         // Firearms are removed when out of ammo and other weapons when broken; either path
         // restores the holster default.
+        removeHandlers[weapon] = () =>
+        {
+            RemoveWeapon(weapon);
+        };
         if (weapon is Firearm)
         {
-            (weapon as Firearm).onNoAmmo += () =>
-            {
-                RemoveWeapon(weapon);
-            };
+            (weapon as Firearm).onNoAmmo += removeHandlers[weapon].Invoke;
         }
         else
         {
-            weapon.onWeaponBroke += () =>
-            {
-                RemoveWeapon(weapon);
-            };
+            weapon.onWeaponBroke += removeHandlers[weapon];
         }
     }
     public void RemoveWeapon(Weapon weapon)
@@ -143,11 +144,13 @@ public class PlayerWeapons : PlayerAnimator
         Weapon w = _weaponHolster[weapon.weaponClass].weapon;
         gameplayUI.SetWeaponSlot(w);
         SelectWeapon(w.weaponClass);
-        // This unsubscribes a new lambda instance, which never matches the one added in AddWeapon,
-        // so the handler stays attached.
-        weapon.onWeaponBroke -= () =>
+        if (weapon is Firearm)
         {
-            RemoveWeapon(weapon);
-        };
+            (weapon as Firearm).onNoAmmo -= removeHandlers[weapon].Invoke;
+        }
+        else
+        {
+            weapon.onWeaponBroke -= removeHandlers[weapon];
+        }
     }
 }

@@ -213,7 +213,7 @@ public class ResultModuleImage : ResultModule
             int index = i;
             image[i].sprite = spriteOn;
             image[i].transform.DOShakeScale(duration: time)
-            .OnComplete(() => image[index].transform.localEulerAngles = Vector3.one);
+            .OnComplete(() => image[index].transform.localScale = Vector3.one);
             // Real time, so the stars still appear while timeScale is zero.
             yield return new WaitForSecondsRealtime(time);
         }
@@ -225,7 +225,7 @@ public class ResultModuleImage : ResultModule
         for (int i = 0; i < target; i++)
         {
             image[i].sprite = spriteOn;
-            image[i].transform.localEulerAngles = Vector3.one;
+            image[i].transform.localScale = Vector3.one;
         }
     }
 }

@@ -97,9 +97,7 @@ public class Ring
 		outter							= MaintainLimits2;
 
 		float	InnerLimits2			= Mathf.Min(inner, outter);
-		// Taking the Max with outter forces inner equal to outter, which leaves a zero-width band
-		// that no point can be inside.
-		float	CorrectedInner2			= Mathf.Max(outter, InnerLimits2);
+		float	CorrectedInner2			= Mathf.Max(other.outter, InnerLimits2);
 		inner							= CorrectedInner2;
 	}
 }

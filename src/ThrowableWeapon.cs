@@ -65,7 +65,7 @@ public class ThrowableWeapon : Weapon
 	}
 
 	void Throw() {
-		if(this.amount == 0) return;
+		if(this.amount == 0 || coolingDown) return;
 
 		InternalThrow();
 		this.amount = Mathf.Max(this.amount-1,0);

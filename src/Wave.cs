@@ -126,8 +126,8 @@ public class Wave : WaveMethods
 			bool assert = (waveIndex >= waveValue.Length);
 			activeWave = (assert) ? null : waveValue [waveIndex];
 
-			// After the last wave this shows waveIndex + 1 beyond the total, e.g. 4 of 3.
-			gameplayUI.SetWave(waveIndex + 1, waveValue.Length);
+			if(!assert)
+				gameplayUI.SetWave(waveIndex + 1, waveValue.Length);
 
 			// The wave-started callback and sound fire only while a next wave exists.
 			if(!assert && onWaveStarted != null)
@@ -196,13 +196,13 @@ public class Wave : WaveMethods
 	{
 		incrementEndless = new State ("IncrementInfinite");
 		incrementEndless.onEnter = () => {
-			if(onWaveStarted != null)
-				onWaveStarted();
-
 			spawned = 0;
 			kills = 0;
 
 			waveIndex++;
+
+			if(onWaveStarted != null)
+				onWaveStarted();
 
 			gameplayUI.SetWave(waveIndex + 1, -1);
 

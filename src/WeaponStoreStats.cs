@@ -69,8 +69,7 @@ public class WeaponStoreStats : MonoBehaviour {
 				ammoInfo.text = "∞";
 			}
 			else {
-				// The bar uses maxAmmo while the label shows ammo.
-				ammo.fillAmount = data.maxAmmo / ammoMax;
+				ammo.fillAmount = data.ammo / ammoMax;
 				ammoInfo.text = string.Format("{0}/{1}", data.ammo, ammoMax);
 			}
 

@@ -47,6 +47,7 @@ public class ComponentTests : Play
         CameraDirection direction = Make<CameraDirection>("Direction");
         Host.RunFrame();
         Near(Vector3.right, direction.transform.forward); // the yaw only
+        Near(Vector3.right, direction.DirectionXZ(Vector3.forward));
 
         RootCamera shaker = Make<RootCamera>("Shaker");
         shaker.Shake();
@@ -66,9 +67,9 @@ public class ComponentTests : Play
         knob.transform.SetParent(stick.transform, false);
         Joystick joystick = Set(stick.AddComponent<Joystick>(), "distance", 100f, "top", knob.transform, "bottom", stick.transform);
         Do("press Joystick", "drag Joystick 0 60");
-        Near(new Vector3(0f, 0f, -0.6f), joystick.Axis);
+        Near(new Vector3(0f, 0f, 0.6f), joystick.Axis);
         Do("drag Joystick 0 100");
-        Near(new Vector3(0f, 0f, -1f), joystick.Axis); // the knob stops at its distance
+        Near(new Vector3(0f, 0f, 1f), joystick.Axis); // the knob stops at its distance
         Do("release Joystick");
         Assert.Equal(Vector3.zero, joystick.Axis);
 
@@ -294,6 +295,10 @@ public class ComponentTests : Play
         ring.Restrain(true, new Ring { outter = 6f, inner = 1f }); // reaches the other's outer radius
         Assert.Equal(6f, ring.outter);
         Assert.Equal(6f, ring.inner);
+        ring = new Ring { outter = 10f, inner = 2f };
+        ring.Restrain(true, new Ring { outter = 5f, inner = 2f }); // its band starts at the other's outer radius
+        Assert.Equal(10f, ring.outter);
+        Assert.Equal(5f, ring.inner);
         ring.outter = -1f;
         ring.inner = 3f;
         ring.OnValidate();

@@ -1,4 +1,5 @@
 // J5, J6, J8, J9: the main menu, level select, the tutorial and the end screen.
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -83,14 +84,17 @@ public class MenuTests : Play
     {
         Load("Level Select");
         Game.tutorial = true;
-        Do("click Right", "click Level", "wait 1");
+        Do("click Left", "click Right", "click Level", "wait 1");
         Assert.Equal("Level Select", Scene);
         Do("click Weapon Store", "wait 1");
         Assert.Equal("Weapon Store", Scene);
         Do("click Close", "wait 1", "click Main Menu", "wait 1");
         Assert.Equal("Main Menu", Scene);
-        Do("click Play", "wait 1", "click Level", "wait 1");
+        StringWriter log = new StringWriter();
+        Host.log = log;
+        Do("click Play", "wait 1", "click Left", "click Left", "click Level", "wait 1");
         Assert.Equal("Arena 1", Scene);
+        Assert.DoesNotContain("Exception", log.ToString()); // built once
         Assert.False(SceneManager.GetInfiniteMode());
     }
 

@@ -27,8 +27,8 @@ public class PlayerTests : ArenaPlay
         Assert.True(Find("Rifle Ring") != null && Find("Handgun Ring") == null);
 
         Do("press Joystick", "drag Joystick 0 60", "wait 1");
-        Assert.True(Player.position.z < -2.5f && Mathf.Abs(Player.position.x) < 0.01f, "joystick");
-        Assert.Equal(Vector3.back, Player.transform.forward);
+        Assert.True(Player.position.z > 2.5f && Mathf.Abs(Player.position.x) < 0.01f, "joystick");
+        Assert.Equal(Vector3.forward, Player.transform.forward);
         Do("release Joystick", "axis Horizontal 1", "wait 1", "axis Horizontal 0");
         Assert.InRange(Player.position.x, 4.9f, 5.1f);
 
@@ -61,6 +61,7 @@ public class PlayerTests : ArenaPlay
         Assert.Equal(WeaponID.Rifle, Player.activeWeapon.ID);
         Assert.Equal("30", Shown("Rifle Ammo"));
         Assert.Null(Find("Ammo Panel"));
+        Assert.Null(WeaponPool.Component<Firearm>(WeaponID.Shotgun).onNoAmmo); // its handler is gone
     }
 
     [Fact]

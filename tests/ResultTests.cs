@@ -33,7 +33,7 @@ public class ResultTests : ArenaPlay
     static string[] Stars()
     {
         return Host.Objects().Where(g => g.name.StartsWith("Star ") && g.transform.parent.name == "Result")
-            .Select(g => g.GetComponent<Image>().sprite.name).ToArray();
+            .Select(g => g.transform.localEulerAngles == Vector3.zero ? g.GetComponent<Image>().sprite.name : "tilted").ToArray();
     }
 
     [Fact]

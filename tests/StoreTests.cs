@@ -1,5 +1,6 @@
 // J7: the weapon store - coins, class tabs, swipes, stats, buying, equipping and the saved loadout.
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StoreTests : Play
@@ -24,6 +25,9 @@ public class StoreTests : Play
         Assert.Equal("Buy", Text("Action Label"));
         Assert.Equal("8/50", Text("Firearm Damage"));
         Assert.Equal("8/60", Text("Ammo"));
+        Assert.Equal(8f / 60f, Find("Ammo Bar").GetComponent<Image>().fillAmount);
+        Do("click Rifles", "wait 1", "click Handguns", "click Handguns", "click Rifles", "wait 1"); // the shotgun hidden and shown
+        Assert.Equal("Buy", Text("Action Label"));
         Do("click Action");
         Assert.Equal("50", Text("Coins"));
         Assert.Null(Find("Shotgun Price"));

@@ -110,6 +110,7 @@ public class WaveTests : ArenaPlay
         // Both are explosive: they walk up and detonate, and the last wave completes.
         Until(() => Find("Result") != null);
         Assert.Equal("Victory!", Text("Result Message"));
+        Assert.Equal("Wave 2/2", Host.Objects().Select(g => g.GetComponent<UnityEngine.UI.Text>()).Single(t => t != null && t.name == "Wave").text);
     }
 
     [Fact]
@@ -149,6 +150,7 @@ public class WaveTests : ArenaPlay
             spiders[round] = enemies.Any(e => e.type == AIType.Spider);
             foreach (AI enemy in enemies.Where(e => e.type != AIType.Spider)) Kill(enemy);
             Until(() => Shown("Wave") == "Wave " + (round + 2) + "/"); // spiders blow up on the player: kills too
+            Assert.Equal("Wave " + (round + 2), Text("Message"));
         }
         Assert.Equal(new[] { 2, 3, 4 }, spawned);
         Assert.Equal(new[] { false, false, true }, spiders);

@@ -103,6 +103,7 @@ public class WeaponTests : ArenaPlay
         ThrowableWeapon grenade = (ThrowableWeapon)Player.throwable.weapon;
         Do("click Throw", "click Throw");
         Assert.Single(Actives("Grenade Projectile(Clone)"));
+        Assert.Equal("2", Shown("Grenades")); // the refused throw costs nothing
         Do("wait 1.1", "click Throw", "wait 1.1", "click Throw", "wait 1.1", "click Throw");
         Assert.Equal("0", Shown("Grenades"));
         Assert.Empty(Actives("Grenade Projectile(Clone)"));
