@@ -39,13 +39,9 @@ namespace UnityEngine
             }
         }
 
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { triggers.Remove(id); }
 
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { bools[id] = value; }
-
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 
         public bool GetBool(int id)
         {

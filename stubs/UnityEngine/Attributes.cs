@@ -23,7 +23,6 @@ namespace UnityEngine
     {
         public readonly float height;
         public SpaceAttribute() { height = 8f; }
-        public SpaceAttribute(float height) { this.height = height; }
     }
 
     public sealed class RangeAttribute : PropertyAttribute
@@ -44,7 +43,6 @@ namespace UnityEngine
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
-        public int order { get; set; }
     }
 }
 

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, DontSave = 52 }
+    public enum HideFlags { DontSave = 52 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
@@ -50,15 +50,8 @@ namespace UnityEngine
             Engine.SetScene(root.gameObject, SceneManager.dontDestroy);
         }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null); }
         public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent); }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.FindAll<T>().FirstOrDefault(c => !(c is Component comp) || comp.gameObject.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -66,17 +59,13 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         internal bool awoken, enableCalled, started;
 
         public bool CompareTag(string value) { return gameObject.CompareTag(value); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 
         internal bool IsEnabled { get { return !(this is Behaviour b) || b.enabled; } }
     }
@@ -196,14 +185,12 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public Scene scene { get { return new Scene(sceneData); } }
         public bool activeSelf { get { return _activeSelf; } }
         public bool activeInHierarchy
         {
             get { return _activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -233,7 +220,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c is T && c); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && c); }
         public T[] GetComponents<T>() { return components.Where(c => c is T && c).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -282,8 +268,6 @@ namespace UnityEngine
 
         /// <summary>False while a scene is being built: objects wait for their messages.</summary>
         internal static bool Awake { get { return building == null; } }
-
-        internal static void Log(string text) { Debug.Log(text); }
 
         internal static List<T> FindAll<T>()
         {

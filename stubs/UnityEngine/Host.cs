@@ -35,7 +35,6 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.frameCount++;
-            Time._unscaledDeltaTime = FrameTime;
             Time._unscaledTime += FrameTime;
             Time._deltaTime = FrameTime * Time.timeScale;
             Time._time += Time._deltaTime;
@@ -78,12 +77,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.down.Add(key); }
 
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
-
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
 
         public static void SetWebPlayer(bool isWebPlayer, string srcValue, string absoluteURL)
         {

@@ -11,9 +11,6 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Collider collider;
-
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
     }
 
     public abstract class Collider : Component
@@ -121,7 +118,6 @@ namespace UnityEngine
         public Vector3 angularVelocity { get => _angularVelocity; set { _angularVelocity = value; ClampSpin(); } }
         public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
-        public float mass { get => m_Mass; set => m_Mass = value; }
         public float maxAngularVelocity { get => m_MaxAngularVelocity; set { m_MaxAngularVelocity = value; ClampSpin(); } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -184,12 +180,6 @@ namespace UnityEngine
             ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 
         // ---- queries ----
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(origin, direction, out _, maxDistance, layerMask);
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);

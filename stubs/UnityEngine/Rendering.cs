@@ -64,7 +64,6 @@ namespace UnityEngine
         public Color color { get; set; }
 
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
 
         public float GetFloat(int nameID)
         {
@@ -125,13 +124,7 @@ namespace UnityEngine
         public Color startColor { get { return _startColor; } set { _startColor = value; } }
         public Color endColor { get { return _endColor; } set { _endColor = value; } }
 
-        public int positionCount
-        {
-            get { return _positions.Length; }
-            set { Array.Resize(ref _positions, Math.Max(0, value)); }
-        }
-
-        // As in Unity, sets at most positionCount positions; positionCount stays as it is.
+        // As in Unity, sets at most as many positions as it holds; their count stays as it is.
         public void SetPositions(Vector3[] positions)
         {
             Array.Copy(positions, _positions, Math.Min(positions.Length, _positions.Length));
@@ -172,13 +165,9 @@ namespace UnityEngine
         [SerializeField] float _orthographicSize = 5f;
         [SerializeField] float _fieldOfView = 60f;
         [SerializeField] float _nearClipPlane = 0.3f;
-        [SerializeField] float _farClipPlane = 1000f;
 
         public bool orthographic { get { return _orthographic; } set { _orthographic = value; } }
-        public float orthographicSize { get { return _orthographicSize; } set { _orthographicSize = value; } }
-        public float fieldOfView { get { return _fieldOfView; } set { _fieldOfView = value; } }
         public float nearClipPlane { get { return _nearClipPlane; } set { _nearClipPlane = value; } }
-        public float farClipPlane { get { return _farClipPlane; } set { _farClipPlane = value; } }
 
         // Half the view's height at a distance in front of the camera.
         float HalfHeight(float distance)
@@ -196,14 +185,6 @@ namespace UnityEngine
             return transform.position + transform.right * x + transform.up * y + transform.forward * position.z;
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 local = transform.InverseTransformDirection(position - transform.position);
-            float halfScreen = Screen.height * 0.5f;
-            float half = HalfHeight(local.z);
-            return new Vector3(local.x / half * halfScreen + Screen.width * 0.5f, local.y / half * halfScreen + halfScreen, local.z);
-        }
-
         // The ray starts on the near plane.
         public Ray ScreenPointToRay(Vector3 position)
         {
@@ -217,7 +198,6 @@ namespace UnityEngine
     public static class Gizmos
     {
         public static Color color { get; set; }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }

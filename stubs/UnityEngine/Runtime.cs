@@ -9,23 +9,20 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float _time, _deltaTime, _unscaledTime, _unscaledDeltaTime, _fixedTime;
+        internal static float _time, _deltaTime, _unscaledTime, _fixedTime;
         internal static bool inFixedStep;
         static float _timeScale = 1f;
 
         public static float time { get { return inFixedStep ? _fixedTime : _time; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _deltaTime; } }
-        public static float unscaledTime { get { return _unscaledTime; } }
-        public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return _unscaledTime; } }
-        public static float fixedTime { get { return _fixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
         public static float timeScale { get { return _timeScale; } set { _timeScale = Mathf.Max(0f, value); } }
 
         internal static void Reset()
         {
-            _time = _deltaTime = _unscaledTime = _unscaledDeltaTime = _fixedTime = 0f;
+            _time = _deltaTime = _unscaledTime = _fixedTime = 0f;
             _timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
@@ -33,18 +30,15 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { LogException(exception, null); }
         public static void LogException(Exception exception, Object context)
@@ -53,9 +47,7 @@ namespace UnityEngine
         }
         /// <summary>Pauses the editor in Unity; there is no editor here, so it is only logged.</summary>
         public static void Break() { Write(LogType.Log, "Debug.Break"); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
         static void Write(LogType type, object message, string stackTrace = "")
         {
@@ -66,9 +58,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static event LogCallback logMessageReceived;
-
         public static bool isWebPlayer { get; internal set; }
         public static string srcValue { get; internal set; } = "";
         public static string absoluteURL { get; internal set; } = "";
@@ -79,14 +68,12 @@ namespace UnityEngine
         internal static void Log(string text, string stackTrace, LogType type)
         {
             Host.log?.WriteLine(type == LogType.Log ? text : type == LogType.Exception ? text + Environment.NewLine + stackTrace : type + ": " + text);
-            logMessageReceived?.Invoke(text, stackTrace, type);
         }
 
         internal static void Reset()
         {
             isWebPlayer = false;
             srcValue = absoluteURL = "";
-            logMessageReceived = null;
         }
     }
 
@@ -103,7 +90,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
 
         public static void Save()
@@ -148,7 +134,7 @@ namespace UnityEngine
         internal static void Reset() { held.Clear(); down.Clear(); axes.Clear(); }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Confined }
 
     public static class Cursor
     {

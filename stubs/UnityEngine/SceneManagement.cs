@@ -24,9 +24,7 @@ namespace UnityEngine.SceneManagement
     {
         internal sealed class Data
         {
-            static int next;
             internal readonly string name;
-            internal readonly int handle = ++next;
             internal Data(string name) { this.name = name; }
         }
 
@@ -34,9 +32,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(Data data) { this.data = data; }
 
         public string name { get { return data?.name; } }
-        public int handle { get { return data == null ? 0 : data.handle; } }
         public bool isLoaded { get { return data != null && SceneManager.loaded.Contains(data); } }
-        public bool IsValid() { return data != null; }
     }
 
     public static class SceneManager

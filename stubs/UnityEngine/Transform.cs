@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
@@ -43,8 +42,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 direction = worldPosition - position;

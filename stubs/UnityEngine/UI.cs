@@ -6,26 +6,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     // Listeners added in code are not serialised: a copy made by Instantiate has none.
-    [Serializable]
-    public class UnityEvent
-    {
-        [NonSerialized] List<UnityAction> _calls;
-        List<UnityAction> calls { get { return _calls ?? (_calls = new List<UnityAction>()); } }
-
-        public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.RemoveAll(c => c.Equals(call)); }
-        public void RemoveAllListeners() { calls.Clear(); }
-
-        public void Invoke()
-        {
-            foreach (var call in calls.ToArray()) call();
-        }
-    }
-
     [Serializable]
     public class UnityEvent<T0>
     {
