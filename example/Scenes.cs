@@ -65,7 +65,7 @@ namespace Example
                 "_level", new[]
                 {
                     New<Level>("_name", "Arena 1", "_title", "The Yard", "_playOnLoad", true, "_music", battleMusic),
-                    New<Level>("_name", "Arena 2", "_title", "The Pit", "_playOnLoad", true, "_music", battleMusic, "_infinite", true),
+                    New<Level>("_name", "Arena 2", "_title", "The Pit", "_playOnLoad", true, "_music", battleMusic),
                 });
 
             Host.RegisterScene("Main Menu", MainMenu);
@@ -175,12 +175,12 @@ namespace Example
             Text actionLabel = Label("Action Label", canvas);
             ButtonUI action = Button("Action", actionLabel.transform.parent);
             GameObject panel = Ui("Stats", canvas);
+            Image damage = Picture("Damage Bar", panel.transform); // one damage bar and label, as the scripts share them
+            Text damageInfo = Label("Damage", panel.transform);
             WeaponStoreStats stats = panel.Add<WeaponStoreStats>(
-                "weaponStats", New<WeaponStoreStats.WeaponStats>("damageMax", 50f, "damage", Picture("Damage Bar", panel.transform),
-                    "damageInfo", Label("Damage", panel.transform)),
-                "firearmStats", New<WeaponStoreStats.FirearmStats>("damageMax", 50f, "damage", Picture("Firearm Damage Bar", panel.transform),
-                    "damageInfo", Label("Firearm Damage", panel.transform), "ammoMax", 60f, "ammo", Picture("Ammo Bar", panel.transform),
-                    "ammoInfo", Label("Ammo", panel.transform), "fireRateMax", 1f, "fireRate", Picture("Fire Rate Bar", panel.transform),
+                "weaponStats", New<WeaponStoreStats.WeaponStats>("damageMax", 50f, "damage", damage, "damageInfo", damageInfo),
+                "firearmStats", New<WeaponStoreStats.FirearmStats>("damageMax", 50f, "damage", damage, "damageInfo", damageInfo,
+                    "ammoMax", 60f, "ammo", Picture("Ammo Bar", panel.transform), "ammoInfo", Label("Ammo", panel.transform), "fireRateMax", 1f, "fireRate", Picture("Fire Rate Bar", panel.transform),
                     "fireRateInfo", Label("Fire Rate", panel.transform)));
             TouchPanel touch = Ui("Touch Panel", canvas).Add<TouchPanel>("friction", 400f);
 
@@ -205,7 +205,6 @@ namespace Example
             return (view, index) =>
             {
                 GameObject item = Go(name + " Item", view).At(2f * index, 0f, 0f);
-                item.transform.localPosition = new Vector3(2f * index, 0f, 0f);
                 item.Add<WeaponStoreItem>("isDefault", isDefault, "price", price, "weaponName", name,
                     "priceLabel", Label(name + " Price", item.transform, "$ " + price), "nameLabel", Label(name + " Name", item.transform, name),
                     "indicator", Go(name + " Selected", item.transform), "_id", id, "_weaponData", data);
@@ -296,10 +295,11 @@ namespace Example
             Physics.IgnoreLayerCollision(EnemyLayer, ItemLayer);
             Transform prefabs = Prefabs();
 
-            // Cameras
-            GameObject rootCamera = Go("Root Camera");
+            // Cameras: the rig follows the player, the root camera under it is placed by its spawn point and shaken
+            GameObject rig = Go("Camera Rig");
+            rig.AddComponent<GameplayCamera>();
+            GameObject rootCamera = Go("Root Camera", rig.transform);
             rootCamera.AddComponent<RootCamera>();
-            rootCamera.Add<GameplayCamera>("offset", new Vector3(0f, 0f, -8f));
             GameObject mainCamera = Go("Main Camera", rootCamera.transform, typeof(Camera));
 
             // Player
@@ -493,7 +493,7 @@ namespace Example
         {
             GameObject go = Go(name, prefabs).Layer(ShotLayer);
             Animator animator = go.AddComponent<Animator>();
-            Host.AddClipEvent(animator, "Action", 0.1f, "SetActionActive");
+            Host.AddClipEvent(animator, "Action", 0f, "SetActionActive");
             Host.AddClipEvent(animator, "Action", 0.4f, "UnsetActionActive");
             BoxCollider blade = go.AddComponent<BoxCollider>();
             blade.size = new Vector3(0.3f, 0.3f, 1.5f);
@@ -596,7 +596,7 @@ namespace Example
 
             GameplayUI gameplayUI = ui.Add<GameplayUI>("_animator", animator, "_joystick", joystick,
                 "_fireButton", Button("Fire", m), "_throwableButton", Button("Throw", m), "pausebutton", ButtonWithSound("Pause", m),
-                "resumeButton", resume, "_playerHealthSlider", Bar("Health", m, 100f), "_HUD", Picture("HUD", m),
+                "resumeButton", resume, "_playerHealthSlider", Ui("Health", m).AddComponent<Slider>(), "_HUD", Picture("HUD", m),
                 "message", Label("Message", m), "waveLabel", Label("Wave", m), "scoreLabel", Label("Score", m),
                 "monstersLabel", Label("Monsters", m), "waveEndlessImage", Picture("Endless Wave", m), "throwLabel", Label("Grenades", m),
                 "rifleSlot", Slot("Rifle", m, WeaponClass.Rifle), "handgunSlot", Slot("Handgun", m, WeaponClass.Handgun),

@@ -10,6 +10,11 @@ public class Player : PlayerWeapons, IDamage
 	/// Zero means dead.
 	/// </summary>
 	protected int currentHealth;
+	protected WaveProperties wave;
+	/// <summary>
+	/// Set when the wave completes: a run has one result, so no more hits, moves or shots follow it.
+	/// </summary>
+	protected bool ended;
 
 	[Header("Properties")]
 	[SerializeField] protected int health = 100;
@@ -43,17 +48,25 @@ public class Player : PlayerWeapons, IDamage
 		SetHealthSlider();
 
 		gameplayUI.throwableButton.down += Throw;
+		wave = Singleton<WaveProperties>.I;
+		wave.onComplete += End;
 	}
 
 	void OnDestroy()
 	{
 		if (null == gameplayUI) { return; }
 		gameplayUI.throwableButton.down -= Throw;
+		wave.onComplete -= End;
+	}
+
+	void End()
+	{
+		ended = true;
 	}
 
 	void Update()
 	{
-		if (!alive) { return; }
+		if (!alive || ended) { return; }
 
 		Move();
 
@@ -88,8 +101,8 @@ public class Player : PlayerWeapons, IDamage
 
 	public void AddDamage(int value, Vector3 direction)
 	{
-		// Hits after death are ignored, so the defeat result opens only once.
-		if (!alive) { return; }
+		// Hits after death or victory are ignored, so a result opens only once.
+		if (!alive || ended) { return; }
 
 		currentHealth = Mathf.Max(currentHealth - value, 0);
 		SetHealthSlider();

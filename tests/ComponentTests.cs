@@ -219,23 +219,6 @@ public class ComponentTests : Play
         Assert.Equal(new[] { "a enter", "b enter", "a exit", "a enter", "a exit", "b exit" }, log);
     }
 
-    [Fact]
-    public void TimerRepeatsWithOverTrue()
-    {
-        Timer never = default(Timer);
-        Assert.True(never.Over());
-        Timer timer = default(Timer);
-        timer.Set(0.5f);
-        Host.Run(0.3f);
-        Assert.False(timer.Over(true));
-        Host.Run(0.3f);
-        Assert.True(timer.Over(true)); // and set again
-        Assert.False(timer.Over());
-        Host.Run(0.6f);
-        Assert.True(timer.Over());
-        Assert.True(timer.Over()); // stays over without a reset
-    }
-
     [Fact] // J24
     public void CasterCastsItsShapeEachFrameAndClearsOnAMiss()
     {

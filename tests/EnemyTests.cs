@@ -1,4 +1,4 @@
-// J12 enemies: following and idling, shooting and detonating, hits, death and what it leaves.
+// J12 enemies: following and idling, shooting, hits, death and what it leaves (detonating: the campaign test in WaveTests).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,24 +44,14 @@ public class EnemyTests : ArenaPlay
         Assert.NotNull(limbs);
         Transform camera = Find("Root Camera").transform;
         Until(() => Mathf.Abs(camera.position.y - 10f) > 0.05f, 0.8f);
-        Do("wait 1");
+        Player.position += Vector3.right * 3f;
+        Do("wait 0.3");
+        Assert.Equal(3f, camera.position.x, 2); // it follows while it shakes
+        Do("wait 0.7");
+        Assert.True((camera.position - new Vector3(3f, 10f, -8f)).magnitude < 0.01f, "the spawn point's offset kept");
         Assert.InRange(limbs.transform.GetChild(0).localScale.x, 0.1f, 0.7f);
         Do("wait 1.1");
         Assert.False(limbs.activeSelf);
-    }
-
-    [Fact]
-    public void ExplosiveEnemiesDetonateOnThePlayerAndCountOnlyForTheWave()
-    {
-        Load("Arena 1");
-        foreach (AI demon in WaitForEnemies(2)) Kill(demon);
-        WaitForEnemies(1);
-        Until(() => Find("Explosion(Clone)") != null);
-        Assert.True(Enemies().Count < 2);
-        Until(() => Find("Result") != null);
-        Do("wait 0.5");
-        Assert.Equal(0.5f, One<GameplayUI>().playerHealthSlider.value, 3);
-        Assert.Equal(2, One<LevelManager>().kills);
     }
 
     [Fact]

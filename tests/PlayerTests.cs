@@ -1,6 +1,5 @@
-// J13 the player: loadout, moving, firing, throwing, weapon slots, pickups, items, health.
+// J13 the player: loadout, moving, firing, throwing, weapon slots, pickups, items (hits and the defeat: ResultTests).
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class PlayerTests : ArenaPlay
@@ -86,32 +85,7 @@ public class PlayerTests : ArenaPlay
         Drop(PoolKey.KatanaSpecialPickup);
         Assert.Equal(WeaponID.Katana, Player.activeWeapon.ID);
         Assert.Equal("5", Shown("Melee Durability"));
-        Do("press Fire", "wait 1", "release Fire");
+        Do("press Fire", "wait 2.5", "release Fire");
         Assert.Equal(WeaponID.Stick, Player.activeWeapon.ID);
-    }
-
-    [Fact]
-    public void HitsCostHealthAndFlashTheHudAndTheLastOpensTheDefeat()
-    {
-        Load("Arena 1");
-        Image hud = Find("HUD").GetComponent<Image>();
-        Player.AddDamage(30, Vector3.forward);
-        Assert.Equal(0.7f, Health, 3);
-        Assert.Equal(0.3f, hud.color.a, 3);
-        Do("wait 2.1");
-        Assert.Equal(0f, hud.color.a);
-        Player.AddDamage(80, Vector3.forward);
-        Assert.False(Player.alive);
-        Assert.Equal(0f, Health);
-        Do("wait 0.1");
-        Assert.Equal("Defeated", Shown("Result Message"));
-        Assert.Null(Find("Main Panel"));
-        Do("wait 0.5");
-        Assert.Null(Find("Skip"));
-        Player.AddDamage(10, Vector3.forward);
-        Assert.Null(Find("Skip"));
-        Vector3 at = Player.position;
-        Do("axis Vertical 1", "wait 0.5");
-        Assert.Equal(at, Player.position);
     }
 }

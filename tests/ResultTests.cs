@@ -129,20 +129,41 @@ public class ResultTests : ArenaPlay
         Assert.Equal("Best Score: " + score, Text("Best"));
         Assert.Equal("Star", Find("Star 3").GetComponent<Image>().sprite.name);
         Assert.NotNull(Find("Endless"));
+
+        Host.Objects().ForEach(Object.Destroy); // a new start: objects and assets made again, the saved data kept
+        Host.RunFrame();
+        Example.Scenes.Register();
+        Load("Level Select");
+        Do("click Left");
+        Assert.NotNull(Find("Endless"));
     }
 
     [Fact]
-    public void DefeatShowsNoStarsAndSavesNothing()
+    public void HitsCostHealthAndFlashTheHudAndTheLastOpensADefeatThatSavesNothing()
     {
         PlayArena1();
+        Image hud = Find("HUD").GetComponent<Image>();
+        Player.AddDamage(30, Vector3.forward);
+        Assert.Equal(0.7f, One<GameplayUI>().playerHealthSlider.value, 3);
+        Assert.Equal(0.3f, hud.color.a, 3);
+        Do("wait 2.1");
+        Assert.Equal(0f, hud.color.a);
         Do("click Rifle Slot");
         Shoot(WaitForEnemies(1)[0]);
-        Player.AddDamage(100, Vector3.forward);
+        Player.AddDamage(80, Vector3.forward);
+        Assert.False(Player.alive);
+        Assert.Equal(0f, One<GameplayUI>().playerHealthSlider.value);
         Do("wait 0.1");
         Assert.Equal("Defeated", Shown("Result Message"));
+        Assert.Null(Find("Main Panel"));
         Assert.Null(Find("Next Level"));
         Until(() => Find("Skip") == null, 6f);
         Assert.Equal("New Best: 300", Shown("Result Score"));
+        Player.AddDamage(10, Vector3.forward);
+        Assert.Null(Find("Skip")); // no second result
+        Vector3 at = Player.position;
+        Do("axis Vertical 1", "wait 0.5", "axis Vertical 0");
+        Assert.Equal(at, Player.position);
         Do("wait 2");
         Assert.Equal(new[] { "Star Outline", "Star Outline", "Star Outline" }, Stars());
         Assert.Null(Find("Endless"));

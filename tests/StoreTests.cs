@@ -19,11 +19,11 @@ public class StoreTests : Play
         OpenStore(100);
         Assert.Equal("100", Text("Coins"));
         Assert.Equal("Equipped", Text("Action Label")); // the default rifle, at the select point
-        Assert.Equal("10/50", Text("Firearm Damage"));
+        Assert.Equal("10/50", Text("Damage"));
         Do("drag Touch Panel -600 0", "wait 1");
         Assert.NotNull(Find("Shotgun Selected"));
         Assert.Equal("Buy", Text("Action Label"));
-        Assert.Equal("8/50", Text("Firearm Damage"));
+        Assert.Equal("8/50", Text("Damage"));
         Assert.Equal("8/60", Text("Ammo"));
         Assert.Equal(8f / 60f, Find("Ammo Bar").GetComponent<Image>().fillAmount);
         Do("click Rifles", "wait 1", "click Handguns", "click Handguns", "click Rifles", "wait 1"); // the shotgun hidden and shown
@@ -52,6 +52,7 @@ public class StoreTests : Play
         Assert.NotNull(Find("Melee Page"));
         Assert.Equal("Equipped", Text("Action Label"));
         Assert.Equal("15/50", Text("Damage"));
+        Assert.DoesNotContain("10/50", Do("show")); // the rifle's damage is gone with it
         Do("drag Touch Panel -600 0", "wait 1");
         Assert.NotNull(Find("Katana Selected"));
         Do("click Action");

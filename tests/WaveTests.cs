@@ -107,9 +107,20 @@ public class WaveTests : ArenaPlay
         Assert.Equal("Wave 2", Text("Message"));
         Assert.Equal(new[] { AIType.Zombie, AIType.Spider }, wave2.Select(e => e.type).OrderBy(t => t));
 
-        // Both are explosive: they walk up and detonate, and the last wave completes.
+        // Both are explosive: they walk up and detonate on a weak player, and the last wave completes.
+        Player.AddDamage(60, Vector3.forward);
+        Until(() => Find("Explosion(Clone)") != null);
+        Face(Player.position * 2f - Enemies().Single().position);
+        Do("press Fire"); // held, away from the last one, when the result opens
         Until(() => Find("Result") != null);
-        Assert.Equal("Victory!", Text("Result Message"));
+        Firearm rifle = (Firearm)Player.activeWeapon;
+        int bullets = rifle.Bullets;
+        float health = One<GameplayUI>().playerHealthSlider.value;
+        Do("wait 0.5");
+        Assert.Equal("Victory!", Text("Result Message")); // the last blast comes after it and costs nothing
+        Assert.Equal(health, One<GameplayUI>().playerHealthSlider.value);
+        Assert.Equal(bullets, rifle.Bullets);
+        Assert.Equal(2, One<LevelManager>().kills); // detonations count only for the wave
         Assert.Equal("Wave 2/2", Host.Objects().Select(g => g.GetComponent<UnityEngine.UI.Text>()).Single(t => t != null && t.name == "Wave").text);
     }
 

@@ -37,7 +37,9 @@ public class WeaponTests : ArenaPlay
         Do("wait 0.3");
         Assert.Equal("Score 400", Shown("Score"));
 
-        Do("press Fire", "wait 2", "release Fire");
+        Do("press Fire", "wait 0.2");
+        Assert.Equal("2", Shown("Melee Durability")); // held: one swing a window
+        Do("wait 1.8", "release Fire");
         Assert.Equal(1, broke);
         Assert.Equal("0", Shown("Melee Durability"));
         AI next = WaitForEnemies(1).Single();
