@@ -65,7 +65,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 
         internal bool IsEnabled { get { return !(this is Behaviour b) || b.enabled; } }
     }
@@ -234,15 +233,6 @@ namespace UnityEngine
             foreach (Component c in t.gameObject.components)
                 if (c is T match && c) found.Add(match);
             foreach (Transform child in t.children.ToList()) Collect(child, found, includeInactive, false);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }

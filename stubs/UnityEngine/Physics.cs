@@ -20,7 +20,19 @@ namespace UnityEngine
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        /// <summary>The body on this object or the nearest parent that has one.</summary>
+        public Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody body = t.GetComponent<Rigidbody>();
+                    if (body != null) return body;
+                }
+                return null;
+            }
+        }
         public abstract Bounds bounds { get; }
 
         // The world shape, its nearest point to p (p itself when inside) and a ray's entry into it.
