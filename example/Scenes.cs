@@ -180,8 +180,8 @@ namespace Example
             WeaponStoreStats stats = panel.Add<WeaponStoreStats>(
                 "weaponStats", New<WeaponStoreStats.WeaponStats>("damageMax", 50f, "damage", damage, "damageInfo", damageInfo),
                 "firearmStats", New<WeaponStoreStats.FirearmStats>("damageMax", 50f, "damage", damage, "damageInfo", damageInfo,
-                    "ammoMax", 60f, "ammo", Picture("Ammo Bar", panel.transform), "ammoInfo", Label("Ammo", panel.transform), "fireRateMax", 1f, "fireRate", Picture("Fire Rate Bar", panel.transform),
-                    "fireRateInfo", Label("Fire Rate", panel.transform)));
+                    "ammoMax", 60f, "ammo", Picture("Ammo Bar", panel.transform), "ammoInfo", Label("Ammo", panel.transform),
+                    "fireRateMax", 1f, "fireRate", Picture("Fire Rate Bar", panel.transform), "fireRateInfo", Label("Fire Rate", panel.transform)));
             TouchPanel touch = Ui("Touch Panel", canvas).Add<TouchPanel>("friction", 400f);
 
             WeaponStoreSlots[] slots =
