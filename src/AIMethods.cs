@@ -31,6 +31,11 @@ public class AIMethods : AIAnimator, IDamage {
 	protected virtual void OnDisable()
 	{
 		listener.onAction -= PlayStepsAudio;
+		// Deactivation stops a running flash, so a pooled enemy is put back unflashed.
+		if (flashingRed) {
+			_renderer.material.color = Color.white;
+			flashingRed = false;
+		}
 	}
 
 	protected void Start()

@@ -6,6 +6,7 @@ public class ExplosiveDamageable : Damageable {
 	protected override void Destroy() {
 		Explosion explosion = Pool.Component<Explosion>(PoolKey.Explosion);
 		if(!explosion) {
+			base.Destroy();
 			return;
 		}
 
@@ -14,7 +15,6 @@ public class ExplosiveDamageable : Damageable {
 		explosion.blastOnEnable = false;
 		explosion.gameObject.SetActive(true);
 		explosion.Blast(explosionValues, transform.position);
-		// If the pool has no explosion, this returns early and base.Destroy is not called.
 		base.Destroy();
 	}
 }

@@ -130,13 +130,13 @@ public class GameplayUI : MonoBehaviour
         // The result screen always starts hidden when this UI is enabled.
         resultUI.gameObject.SetActive(false);
 
-        pausebutton.up += () => Pause(true);
-        resumeButton.up += () => Pause(false);
+        pausebutton.up += Pause;
+        resumeButton.up += Resume;
     }
     private void OnDisable()
     {
-        pausebutton.up -= () => Pause(true);
-        resumeButton.up -= () => Pause(false);
+        pausebutton.up -= Pause;
+        resumeButton.up -= Resume;
     }
     private void OnDestroy()
     {
@@ -150,6 +150,14 @@ public class GameplayUI : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Pause)) {
             Pause(!Game.pause);
         }
+    }
+    private void Pause()
+    {
+        Pause(true);
+    }
+    private void Resume()
+    {
+        Pause(false);
     }
     /// <summary>
     /// Both panels follow Game.pause, so exactly one of them is visible after every call.

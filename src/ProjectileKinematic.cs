@@ -49,7 +49,7 @@ public class ProjectileKinematic : Projectile, IProjectile {
 		this.damage = damage;
 		this.direction = direction;
 		// Spawned half the collider's depth ahead of start.
-		this.position = start + transform.forward * (col.bounds.size.z * 0.5f);
+		this.position = start + direction.normalized * (col.bounds.size.z * 0.5f);
 		transform.rotation = Quaternion.identity;
 		transform.LookAt(transform.TransformPoint(direction),Vector3.up);
 		// Expires once it could have covered range: range 20 at speed 10 gives 2 seconds.

@@ -157,6 +157,7 @@ public class ResultModuleList : ResultModule
         for (int i = 0; i < targets.Length; i++)
         {
             value = 0;
+            t = 0;
             while (value != targets[i])
             {
                 Update(i, time);

@@ -57,13 +57,10 @@ public class SceneObject
             LoadingUI.LoadScene(i);
             return;
         }
-        // This path also loads asynchronously but without the loading screen, so the scene is not
-        // there on return.
-        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name, LoadSceneMode.Additive);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(_name, LoadSceneMode.Additive);
     }
     /// <summary>
-    /// Equality is by scene asset reference, but GetHashCode is by object identity, so equal
-    /// entries can hash differently in dictionaries.
+    /// Equality and the hash code are both by scene asset reference.
     /// </summary>
     public override bool Equals(object obj)
     {
@@ -72,6 +69,6 @@ public class SceneObject
     }
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return null == _scene ? 0 : _scene.GetHashCode();
     }
 }

@@ -42,17 +42,17 @@ public class ThrowableWeapon : Weapon
 		Throw();
 	}
 
-	void InternalThrow()
+	bool InternalThrow()
 	{
-		if(coolingDown) return;
+		if(coolingDown) return false;
 
 		var instance =  pool.Get<GameObject>();
 
-		if(instance == null) return;
+		if(instance == null) return false;
 
 		var projectile = instance.GetComponent<IProjectileGravity>();
 
-		if(projectile == null) return;
+		if(projectile == null) return false;
 		
 		instance.SetActive(true);
 		projectile.Fire(position,transform,layer);
@@ -62,12 +62,13 @@ public class ThrowableWeapon : Weapon
 		// Further throws are ignored until coolDownTime has passed; Update refreshes coolingDown
 		// each frame.
 		coolDownTimer.Set(coolDownTime);
+		return true;
 	}
 
 	void Throw() {
 		if(this.amount == 0 || coolingDown) return;
 
-		InternalThrow();
+		if(!InternalThrow()) return;
 		this.amount = Mathf.Max(this.amount-1,0);
 		this.gameplayUI.ThrowLabel = this.amount;
 	}

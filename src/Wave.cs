@@ -130,9 +130,10 @@ public class Wave : WaveMethods
 				gameplayUI.SetWave(waveIndex + 1, waveValue.Length);
 
 			// The wave-started callback and sound fire only while a next wave exists.
-			if(!assert && onWaveStarted != null)
+			if(!assert)
             {
-				onWaveStarted();
+				if(onWaveStarted != null)
+					onWaveStarted();
 				if(null != audioWaveIncoming)
 					Audio.PlayOneShot(Vector3.zero, audioWaveIncoming);
             }

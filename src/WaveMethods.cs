@@ -64,7 +64,7 @@ public class WaveMethods : WavePool
 
 		// When an enemy is near the chosen spawner the pooled object stays inactive and the same
 		// slot is tried next frame.
-		if (!Spawn(ai.gameObject))
+		if (null == ai || !Spawn(ai.gameObject))
 			return;
 
 		activeAIs.Add (ai);
@@ -90,7 +90,7 @@ public class WaveMethods : WavePool
 		activeEnemies = waveEndlessValue.enemies [index];
 		GameObject gameObject = Get<GameObject> (activeEnemies.type);
 
-		if (!Spawn (gameObject))
+		if (null == gameObject || !Spawn (gameObject))
 			return;
 
 		activeAIs.Add (gameObject);
@@ -105,7 +105,7 @@ public class WaveMethods : WavePool
 	/// </summary>
 	protected void RemoveInactive ()
 	{
-		for (int i = 0; i < activeAIs.Count; i++)
+		for (int i = activeAIs.Count - 1; i >= 0; i--)
 			if (activeAIs [i].gameObject.activeSelf)
 				continue;
 			else

@@ -40,6 +40,7 @@ public class WeaponSlotUI : MonoBehaviour
 		this._weapon = weapon;
 
 		if(null == weapon) {
+			_firearm = null;
 			_icon.gameObject.SetActive(false);
 		}else {
 			_firearm = _weapon as Firearm;

@@ -52,6 +52,7 @@ public class WeaponStoreStats : MonoBehaviour {
 				return;
 			}
 
+			base.Clear();
 			ammo.fillAmount = 0f;
 			ammoInfo.text = string.Empty;
 

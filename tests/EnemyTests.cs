@@ -38,7 +38,9 @@ public class EnemyTests : ArenaPlay
         Assert.Equal(Color.white, demon.GetComponentInChildren<Renderer>().material.color);
 
         Vector3 place = demon.position;
+        Renderer body = demon.GetComponentInChildren<Renderer>();
         Shoot(demon);
+        Assert.Equal(Color.white, body.material.color); // the lethal hit's flash ends with it, for the pool
         Assert.Equal(1, One<LevelManager>().killType[(int)AIType.Demon]);
         GameObject limbs = Active("Demon Limbs(Clone)", place);
         Assert.NotNull(limbs);

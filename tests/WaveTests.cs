@@ -144,6 +144,25 @@ public class WaveTests : ArenaPlay
     }
 
     [Fact]
+    public void ATypeThatThePoolsCannotGiveWaitsWithoutFailing()
+    {
+        var log = new System.IO.StringWriter();
+        Host.log = log;
+        foreach (bool endless in new[] { false, true })
+        {
+            Saved(endless);
+            Load("Arena 1");
+            WavePoolValue demons = ((Wave)Singleton<WaveProperties>.I).Get(AIType.Demon);
+            Example.Build.Set(demons, "_type", AIType.Skeleton); // no pool gives a demon
+            Do("wait 3");
+            Assert.Empty(Enemies());
+            Example.Build.Set(demons, "_type", AIType.Demon);
+            WaitForEnemies(1);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
     public void EndlessRoundsSpawnTheirMaxThenGrowAndUnlockTypes()
     {
         Saved(endless: true);

@@ -106,6 +106,12 @@ public class WeaponTests : ArenaPlay
         Do("click Throw", "click Throw");
         Assert.Single(Actives("Grenade Projectile(Clone)"));
         Assert.Equal("2", Shown("Grenades")); // the refused throw costs nothing
+        PoolValue pool = Pool.Get(PoolKey.GrenadeProjectile);
+        pool.expand = false;
+        Set(pool, "value", new System.Collections.Generic.List<GameObject>());
+        Do("wait 1.1", "click Throw");
+        Assert.Equal("2", Shown("Grenades")); // nor one that the pool has no grenade for
+        pool.expand = true;
         Do("wait 1.1", "click Throw", "wait 1.1", "click Throw", "wait 1.1", "click Throw");
         Assert.Equal("0", Shown("Grenades"));
         Assert.Empty(Actives("Grenade Projectile(Clone)"));
@@ -159,6 +165,13 @@ public class WeaponTests : ArenaPlay
         Do("wait 0.6");
         Assert.False(rocket.activeSelf);
         Assert.Contains(Actives("Explosion(Clone)"), e => (e.transform.position - new Vector3(-5f, 1f, 0.1f)).magnitude < 0.3f);
+
+        PoolValue blasts = Pool.Get(PoolKey.Explosion);
+        blasts.expand = false;
+        Set(blasts, "value", new System.Collections.Generic.List<GameObject>());
+        GameObject crate = Go("Crate");
+        crate.Add<ExplosiveDamageable>("health", 10).AddDamage(10, Vector3.forward);
+        Assert.False(crate.activeSelf); // destroyed with no blast to show
     }
 
     [Fact]
