@@ -1,4 +1,5 @@
 // J14 weapons, J15 projectiles and blasts, J16 pools.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -108,7 +109,7 @@ public class WeaponTests : ArenaPlay
         Assert.Equal("2", Shown("Grenades")); // the refused throw costs nothing
         PoolValue pool = Pool.Get(PoolKey.GrenadeProjectile);
         pool.expand = false;
-        Set(pool, "value", new System.Collections.Generic.List<GameObject>());
+        Set(pool, "value", new List<GameObject>());
         Do("wait 1.1", "click Throw");
         Assert.Equal("2", Shown("Grenades")); // nor one that the pool has no grenade for
         pool.expand = true;
@@ -168,7 +169,7 @@ public class WeaponTests : ArenaPlay
 
         PoolValue blasts = Pool.Get(PoolKey.Explosion);
         blasts.expand = false;
-        Set(blasts, "value", new System.Collections.Generic.List<GameObject>());
+        Set(blasts, "value", new List<GameObject>());
         GameObject crate = Go("Crate");
         crate.Add<ExplosiveDamageable>("health", 10).AddDamage(10, Vector3.forward);
         Assert.False(crate.activeSelf); // destroyed with no blast to show
