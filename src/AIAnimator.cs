@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 public class AIAnimator : AIProperties {
-	protected AIAnimator.AnimatorManager animManager = new AIAnimator.AnimatorManager();
+	protected AnimatorManager animManager = new AnimatorManager();
 
 	[Serializable]
 	public class AnimatorManager

@@ -6,7 +6,7 @@ public class EntityCaster : EntityTransform
     protected delegate void CollisionUpdate();
 
     // CollisionUpdateを切り替えるのに使用
-    protected EntityCaster.CollisionUpdate collisionUpdate;
+    protected CollisionUpdate collisionUpdate;
 
     // コライダーの当たり判定を切り替える時に使用
     protected EntityShape previousSkinType;

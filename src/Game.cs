@@ -6,9 +6,9 @@ public class Game : Singleton<Game>
     public delegate void OnPause(bool value);
     public delegate void OnSFXVolumeChange(float value);
 
-    public static Game.OnPause onPause;
-    public static Game.OnMusicVolumeChange onMusicVolumeChange;
-    public static Game.OnSFXVolumeChange onSFXVolumeChange;
+    public static OnPause onPause;
+    public static OnMusicVolumeChange onMusicVolumeChange;
+    public static OnSFXVolumeChange onSFXVolumeChange;
 
     static readonly float version = 2.2f;
     static readonly string versionKey = "VersionKey";

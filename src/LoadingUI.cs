@@ -38,7 +38,7 @@ public class LoadingUI : Singleton<LoadingUI>
     {
         // A later copy destroys itself, so one instance survives across scene loads; it starts
         // hidden.
-        if (Singleton<LoadingUI>.Exists) {
+        if (Exists) {
             Destroy(gameObject);
             return;
         }

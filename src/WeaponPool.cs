@@ -59,7 +59,7 @@ public class WeaponPool : Singleton<WeaponPool>
 	
 	public static List<WeaponPoolValue> Value
 	{
-		get { return WeaponPool.instance.value; }
+		get { return instance.value; }
 	}
 		
 	void Awake ()
@@ -102,7 +102,7 @@ public class WeaponPool : Singleton<WeaponPool>
 	}
 	public static T Get<T> (WeaponID id) where T : Object
 	{
-		WeaponPoolValue poolValue = WeaponPool.Get (id);
+		WeaponPoolValue poolValue = Get (id);
 		
 		if (poolValue == null)
 			return null;
@@ -112,7 +112,7 @@ public class WeaponPool : Singleton<WeaponPool>
 	
 	public static T Component<T> (WeaponID id) where T : Object
 	{
-		GameObject gameObject = WeaponPool.Get<GameObject> (id);
+		GameObject gameObject = Get<GameObject> (id);
 		
 		if (!gameObject)
 			return null;
@@ -125,6 +125,6 @@ public class WeaponPool : Singleton<WeaponPool>
 	/// </summary>
 	public static void ResetWeapon (Weapon weapon)
 	{
-		weapon.SetParent (WeaponPool.instance.transform);
+		weapon.SetParent (instance.transform);
 	}
 }
