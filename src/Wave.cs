@@ -94,12 +94,12 @@ public class Wave : WaveMethods
 		spawnNormal.onCondition = () => {
 			// A wave advances only once its spawn counts are used up and every spawned enemy has
 			// been deactivated.
-			var check0 = (activeWave != null && activeWave.Empty && 0 == activeAIs.Count);
-			Add(incrementActiveWave, spawnNormal, check0);
+			var waveCleared = (activeWave != null && activeWave.Empty && 0 == activeAIs.Count);
+			Add(incrementActiveWave, spawnNormal, waveCleared);
 			// activeWave becomes null once incrementActiveWave runs past the last wave; with no
 			// enemies left alive the campaign completes.
-			var check1 = (activeWave == null && 0 == activeAIs.Count);
-			Add(complete, check1);
+			var campaignCleared = (activeWave == null && 0 == activeAIs.Count);
+			Add(complete, campaignCleared);
 		};
 		spawnNormal.onExit = () => {
 			spawned = 0;
@@ -111,8 +111,8 @@ public class Wave : WaveMethods
 		incrementActiveEnemies.onEnter = () => {
 			enemiesIndex++;
 			// Past the last entry activeEnemies becomes null instead of throwing.
-			bool assert = (enemiesIndex >= activeWave.enemies.Length);
-			activeEnemies = (assert) ? null : activeWave.enemies [enemiesIndex];
+			bool pastLastEntry = (enemiesIndex >= activeWave.enemies.Length);
+			activeEnemies = (pastLastEntry) ? null : activeWave.enemies [enemiesIndex];
 		};
 		incrementActiveEnemies.onCondition = () => {
 			Remove (incrementActiveEnemies);
@@ -123,14 +123,14 @@ public class Wave : WaveMethods
 		incrementActiveWave = new State ("incrementActiveWave");
 		incrementActiveWave.onEnter = () => {
 			waveIndex++;
-			bool assert = (waveIndex >= waveValue.Length);
-			activeWave = (assert) ? null : waveValue [waveIndex];
+			bool pastLastWave = (waveIndex >= waveValue.Length);
+			activeWave = (pastLastWave) ? null : waveValue [waveIndex];
 
-			if(!assert)
+			if(!pastLastWave)
 				gameplayUI.SetWave(waveIndex + 1, waveValue.Length);
 
 			// The wave-started callback and sound fire only while a next wave exists.
-			if(!assert)
+			if(!pastLastWave)
             {
 				if(onWaveStarted != null)
 					onWaveStarted();
@@ -188,9 +188,9 @@ public class Wave : WaveMethods
 		spawnEndless.onCondition = () => {
 			// Equality, not >=, so kills must land exactly on max; extra AddKill calls would keep
 			// the round from ending.
-			bool check0 = (0 == activeAIs.Count && kills == waveEndlessValue.max);
-			Debug.LogFormat("Active: {0}, Kills, {1}, Max: {2}, Spawned: {4}, Over: {3}\n", activeAIs.Count, kills, waveEndlessValue.max, check0, spawned);
-			Add(incrementEndless, spawnEndless, check0);
+			bool roundOver = (0 == activeAIs.Count && kills == waveEndlessValue.max);
+			Debug.LogFormat("Active: {0}, Kills, {1}, Max: {2}, Spawned: {4}, Over: {3}\n", activeAIs.Count, kills, waveEndlessValue.max, roundOver, spawned);
+			Add(incrementEndless, spawnEndless, roundOver);
 		};
 	}
     private void Awake_IncrementEndless ()
