@@ -29,14 +29,14 @@ public class SceneManager : ScriptableSingleton<SceneManager>
         {
             // sceneCount includes additively loaded scenes, so a level is found even when it is
             // not the active scene.
-            int i = UnityEngine.SceneManagement.SceneManager.sceneCount;
-            for (int o = 0; o < level.Length; o++)
+            int sceneCount = UnityEngine.SceneManagement.SceneManager.sceneCount;
+            for (int i = 0; i < level.Length; i++)
             {
-                for (int s = 0; s < i; s++)
+                for (int s = 0; s < sceneCount; s++)
                 {
-                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[o].name)
+                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[i].name)
                     {
-                        return o;
+                        return i;
                     }
                 }
             }
@@ -71,24 +71,24 @@ public class SceneManager : ScriptableSingleton<SceneManager>
     {
         get
         {
-            int i = UnityEngine.SceneManagement.SceneManager.sceneCount;
-            for (int o = 0; o < scene.Length; o++)
+            int sceneCount = UnityEngine.SceneManagement.SceneManager.sceneCount;
+            for (int i = 0; i < scene.Length; i++)
             {
-                for (int s = 0; s < i; s++)
+                for (int s = 0; s < sceneCount; s++)
                 {
-                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == scene[o].name)
+                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == scene[i].name)
                     {
-                        return scene[o];
+                        return scene[i];
                     }
                 }
             }
-            for (int o = 0; o < level.Length; o++)
+            for (int i = 0; i < level.Length; i++)
             {
-                for (int s = 0; s < i; s++)
+                for (int s = 0; s < sceneCount; s++)
                 {
-                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[o].name)
+                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[i].name)
                     {
-                        return level[o];
+                        return level[i];
                     }
                 }
             }
@@ -99,14 +99,14 @@ public class SceneManager : ScriptableSingleton<SceneManager>
     {
         get
         {
-            int i = UnityEngine.SceneManagement.SceneManager.sceneCount;
-            for (int o = 0; o < level.Length; o++)
+            int sceneCount = UnityEngine.SceneManagement.SceneManager.sceneCount;
+            for (int i = 0; i < level.Length; i++)
             {
-                for (int s = 0; s < i; s++)
+                for (int s = 0; s < sceneCount; s++)
                 {
-                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[o].name)
+                    if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).name == level[i].name)
                     {
-                        return level[o];
+                        return level[i];
                     }
                 }
             }
@@ -175,12 +175,12 @@ public class SceneManager : ScriptableSingleton<SceneManager>
         {
             return;
         }
-        SceneObject i = instance[name];
-        if (i == null)
+        SceneObject sceneObject = instance[name];
+        if (sceneObject == null)
         {
             return;
         }
-        i.LoadScene(async);
+        sceneObject.LoadScene(async);
     }
     public static void Add(string name, bool async = false)
     {
@@ -188,12 +188,12 @@ public class SceneManager : ScriptableSingleton<SceneManager>
         {
             return;
         }
-        SceneObject i = instance[name];
-        if (i == null)
+        SceneObject sceneObject = instance[name];
+        if (sceneObject == null)
         {
             return;
         }
-        i.AddScene(async);
+        sceneObject.AddScene(async);
     }
     public static bool IsLevel(string levelName)
     {

@@ -43,8 +43,8 @@ public class SceneObject
         if (async)
         {
             // The async path shows the loading screen, which tracks the operation.
-            AsyncOperation i = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name);
-            LoadingUI.LoadScene(i);
+            AsyncOperation operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name);
+            LoadingUI.LoadScene(operation);
             return;
         }
         UnityEngine.SceneManagement.SceneManager.LoadScene(_name);
@@ -53,8 +53,8 @@ public class SceneObject
     {
         if (async)
         {
-            AsyncOperation i = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name, LoadSceneMode.Additive);
-            LoadingUI.LoadScene(i);
+            AsyncOperation operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(_name, LoadSceneMode.Additive);
+            LoadingUI.LoadScene(operation);
             return;
         }
         UnityEngine.SceneManagement.SceneManager.LoadScene(_name, LoadSceneMode.Additive);
