@@ -64,12 +64,12 @@ public class Pool : Singleton<Pool>
     /// </summary>
     public static T Component<T>(PoolKey key) where T : Object
     {
-        GameObject img = Get<GameObject>(key);
-        if (!img)
+        GameObject obj = Get<GameObject>(key);
+        if (!obj)
         {
             return null;
         }
-        return img.GetComponent<T>();
+        return obj.GetComponent<T>();
     }
 }
 [System.Serializable]

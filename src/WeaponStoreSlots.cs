@@ -93,15 +93,15 @@ public class WeaponStoreSlots : MonoBehaviour {
 
 	public bool Empty {
 		get {
-			bool r = true;
+			bool empty = true;
 			for(int i = 0; i < elements.Length; i++) {
 				if(elements[i].weapon) {
-					r = false;
+					empty = false;
 					break;
 				}
 			}
 
-			return r;
+			return empty;
 		}
 	}
 
@@ -200,16 +200,16 @@ public class WeaponStoreSlots : MonoBehaviour {
 			return;
 		}
 
-		var selected = (null != this.selected);
-		if(!selected) {
+		var hasSelected = (null != this.selected);
+		if(!hasSelected) {
 			button.gameObject.SetActive(false);
 			return;
 		}
 
-		var owed = selected && this.selected.owened;
+		var owned = hasSelected && this.selected.owened;
 		var equipped = this.selected && this.selected.equipped;
 
-		if(!owed) {
+		if(!owned) {
 			BindButton(true, Buy, "Buy");
 			return;
 		}
