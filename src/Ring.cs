@@ -66,12 +66,8 @@ public class Ring
 		OnValidate()
 	{
 		// Clamps outter to at least zero, then inner into 0..outter.
-		float	CorrectedOuter			= Mathf.Max(0.0f, outter);
-		outter							= CorrectedOuter;
-
-		float	InnerLimits1			= Mathf.Min(inner, outter);
-		float	CorrectedInner1			= Mathf.Max(0.0f, InnerLimits1);
-		inner							= CorrectedInner1;
+		outter							= Mathf.Max(0.0f, outter);
+		inner							= Mathf.Max(0.0f, Mathf.Min(inner, outter));
 	}
 
 	/// <summary>
@@ -83,21 +79,12 @@ public class Ring
 	{
 		if(!outside)
 		{
-			float	MaintainLimits1		= Mathf.Min(outter, other.inner);
-			float	CorrectedOuter		= Mathf.Max(0.0f, MaintainLimits1);
-			outter						= CorrectedOuter;
-
-			float	InnerLimits1		= Mathf.Min(inner, outter);
-			float	CorrectedInner1		= Mathf.Max(0.0f, InnerLimits1);
-			inner						= CorrectedInner1;
+			outter						= Mathf.Max(0.0f, Mathf.Min(outter, other.inner));
+			inner						= Mathf.Max(0.0f, Mathf.Min(inner, outter));
 			return;
 		}
 
-		float	MaintainLimits2			= Mathf.Max(other.outter, outter);
-		outter							= MaintainLimits2;
-
-		float	InnerLimits2			= Mathf.Min(inner, outter);
-		float	CorrectedInner2			= Mathf.Max(other.outter, InnerLimits2);
-		inner							= CorrectedInner2;
+		outter							= Mathf.Max(other.outter, outter);
+		inner							= Mathf.Max(other.outter, Mathf.Min(inner, outter));
 	}
 }
