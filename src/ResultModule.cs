@@ -72,9 +72,7 @@ public class ResultModuleInt : ResultModule
     void Initialize()
     {
         value = 0;
-        bool nullPrefix = null == prefix;
-        string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-        label.text = text;
+        label.text = null == prefix ? value.ToString() : $"{prefix}{value}";
     }
     //
     void Update(float time)
@@ -84,9 +82,7 @@ public class ResultModuleInt : ResultModule
         // frames; after that each frame adds floor(t).
         t += Time.deltaTime / time;
         value = (int)Mathf.MoveTowards(value, target, t);
-        bool nullPrefix = null == prefix;
-        string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-        label.text = text;
+        label.text = null == prefix ? value.ToString() : $"{prefix}{value}";
     }
     //
     protected override IEnumerator IE_Start(float time)
@@ -103,9 +99,7 @@ public class ResultModuleInt : ResultModule
     public override void Skip()
     {
         value = target;
-        bool nullPrefix = null == prefix;
-        string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-        label.text = text;
+        label.text = null == prefix ? value.ToString() : $"{prefix}{value}";
     }
 }
 
@@ -136,9 +130,7 @@ public class ResultModuleList : ResultModule
 
         for (int i = 0; i < targets.Length; i++)
         {
-            bool nullPrefix = null == prefix;
-            string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-            labels[i].text = text;
+            labels[i].text = null == prefix ? value.ToString() : $"{prefix}{value}";
         }
     }
     //
@@ -146,9 +138,7 @@ public class ResultModuleList : ResultModule
     {
         t += Time.deltaTime / time;
         value = (int)Mathf.MoveTowards(value, targets[i], t);
-        bool nullPrefix = null == prefix;
-        string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-        labels[i].text = text;
+        labels[i].text = null == prefix ? value.ToString() : $"{prefix}{value}";
     }
     //
     protected override IEnumerator IE_Start(float time)
@@ -172,9 +162,7 @@ public class ResultModuleList : ResultModule
         for (int i = 0; i < targets.Length; i++)
         {
             value = targets[i];
-            bool nullPrefix = null == prefix;
-            string text = nullPrefix ? value.ToString() : $"{prefix}{value}";
-            labels[i].text = text;
+            labels[i].text = null == prefix ? value.ToString() : $"{prefix}{value}";
         }
     }
 }
