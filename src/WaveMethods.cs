@@ -64,7 +64,7 @@ public class WaveMethods : WavePool
 
 		// When an enemy is near the chosen spawner the pooled object stays inactive and the same
 		// slot is tried next frame.
-		if (null == ai || !Spawn(ai.gameObject))
+		if (null == ai || !Spawn(ai))
 			return;
 
 		activeAIs.Add (ai);
@@ -106,7 +106,7 @@ public class WaveMethods : WavePool
 	protected void RemoveInactive ()
 	{
 		for (int i = activeAIs.Count - 1; i >= 0; i--)
-			if (activeAIs [i].gameObject.activeSelf)
+			if (activeAIs [i].activeSelf)
 				continue;
 			else
 				activeAIs.RemoveAt (i);

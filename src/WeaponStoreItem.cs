@@ -61,9 +61,9 @@ public class WeaponStoreItem : MonoBehaviour {
 	private void OnEnable() {
 		indicator.SetActive(false);
 		// A weapon with price 0 counts as owned even without a saved flag.
-		owened = Data.GetBool<WeaponID>(_id) || 0 == price;
+		owened = Data.GetBool(_id) || 0 == price;
 		// The equipped flag is stored under the weapon id followed by "equipped".
-		equipped = Data.GetBool(Data.Key<WeaponID, string>(_id, "equipped"));
+		equipped = Data.GetBool(Data.Key(_id, "equipped"));
 		priceLabel.gameObject.SetActive(!owened);
 	}
 
@@ -88,6 +88,6 @@ public class WeaponStoreItem : MonoBehaviour {
 
 	public void Equip(bool equipped) {
 		this.equipped = equipped;
-		Data.SetBool(Data.Key<WeaponID, string>(_id, "equipped"), this.equipped);
+		Data.SetBool(Data.Key(_id, "equipped"), this.equipped);
 	}
 }

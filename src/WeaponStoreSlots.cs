@@ -223,7 +223,7 @@ public class WeaponStoreSlots : MonoBehaviour {
 
 		if(!equipped) {
 			if(Full) {
-				BindButton(true, null, string.Format("Not enough space"));
+				BindButton(true, null, "Not enough space");
 				return;
 			}
 
@@ -246,7 +246,7 @@ public class WeaponStoreSlots : MonoBehaviour {
 		}
 
 		// Stats are shown only while the toggle is on.
-		stats.SetData(isSelected ? selected.weaponData as WeaponData : null);
+		stats.SetData(isSelected ? selected.weaponData : null);
 	}
 
 	private void Buy() {
