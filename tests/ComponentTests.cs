@@ -1,4 +1,4 @@
-// J20-J26: components that no scene holds, made here and run through their public calls and messages.
+// Components that no scene holds, made here and run through their public calls and messages.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,7 @@ public class ComponentTests : Play
         Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);
     }
 
-    [Fact] // J20
+    [Fact]
     public void CamerasSpawnFollowKeepTheYawAndShake()
     {
         Make<Finder>("Finder");
@@ -58,7 +58,7 @@ public class ComponentTests : Play
         Assert.Equal(Vector3.zero, shaker.transform.position);
     }
 
-    [Fact] // J21
+    [Fact]
     public void PointerWidgetsFollowTheFinger()
     {
         GameObject stick = new GameObject("Joystick", typeof(RectTransform));
@@ -104,7 +104,7 @@ public class ComponentTests : Play
         Assert.Equal(120f, touch.end.x);
     }
 
-    [Fact] // J21
+    [Fact]
     public void ButtonsAndAxesReportTheirInput()
     {
         Load("Main Menu"); // its pool of sound points
@@ -139,7 +139,7 @@ public class ComponentTests : Play
         Assert.Equal(0.5f, CrossPlatformInputManager.GetAxis("Throttle"));
     }
 
-    [Fact] // J22
+    [Fact]
     public void FinderRegistersLooksUpAndRemovesByKey()
     {
         Make<Finder>("Finder");
@@ -166,7 +166,7 @@ public class ComponentTests : Play
         };
     }
 
-    [Fact] // J23
+    [Fact]
     public void StateMachineRunsItsStatesInOrder()
     {
         var log = new List<string>();
@@ -219,7 +219,7 @@ public class ComponentTests : Play
         Assert.Equal(new[] { "a enter", "b enter", "a exit", "a enter", "a exit", "b exit" }, log);
     }
 
-    [Fact] // J24
+    [Fact]
     public void CasterCastsItsShapeEachFrameAndClearsOnAMiss()
     {
         GameObject wall = new GameObject("Wall") { layer = 9 };
@@ -253,7 +253,7 @@ public class ComponentTests : Play
         Assert.Same(box, caster.hitCollider); // the capsule reaches up to it
     }
 
-    [Fact] // J25
+    [Fact]
     public void RingTellsAPointInsideItsBand()
     {
         Ring ring = new Ring { outter = 5f, inner = 2f };
@@ -289,7 +289,7 @@ public class ComponentTests : Play
         Assert.Equal(0f, ring.inner);
     }
 
-    [Fact] // J26
+    [Fact]
     public void HelpersFormatReportAndTidyUp()
     {
         Assert.Equal("<b>Wave 3</b>", Format.Print("Wave {0}", true, 3));
@@ -333,7 +333,7 @@ public class ComponentTests : Play
         Assert.Equal(new[] { shotgun.GetComponent<WeaponPickup>() }, pickups.Weapon);
     }
 
-    [Fact] // J26
+    [Fact]
     public void WheelSpinsWithTheArrowsAndTheFactoryKeepsOneMaterialPerShader()
     {
         GameObject wheel = new GameObject("Wheel");

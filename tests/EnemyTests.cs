@@ -1,4 +1,4 @@
-// J12 enemies: following and idling, shooting, hits, death and what it leaves (detonating: the campaign test in WaveTests).
+// Enemies: following and idling, shooting, hits, death and what it leaves (detonating: the campaign test in WaveTests).
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J5, J6, J8, J9: the main menu, level select, the tutorial and the end screen.
+// The main menu, level select, the tutorial and the end screen.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +10,7 @@ public class MenuTests : Play
 
     static Text Inactive(string name) { return Host.Objects().Find(go => go.name == name).GetComponent<Text>(); }
 
-    [Fact] // J5
+    [Fact]
     public void MainMenuStartsItsAnimationSetsVolumesAndOpensLevelSelect()
     {
         Load("Main Menu");
@@ -57,7 +57,7 @@ public class MenuTests : Play
         Assert.Equal("https://arena.example/play", Text("Page Address"));
     }
 
-    [Fact] // J6
+    [Fact]
     public void LevelSelectBrowsesLevelsAndOpensTheTutorialFirst()
     {
         Load("Level Select");
@@ -116,7 +116,7 @@ public class MenuTests : Play
         Assert.True(SceneManager.GetInfiniteMode());
     }
 
-    [Fact] // J8
+    [Fact]
     public void TutorialLiftsEachControlThenOpensTheArena()
     {
         Load("Tutorial");
@@ -159,7 +159,7 @@ public class MenuTests : Play
             Assert.Equal(home + i, Find(names[i]).transform.GetSiblingIndex());
     }
 
-    [Fact] // J9
+    [Fact]
     public void EndScreenSkipsItsAnimationAndGoesHome()
     {
         Load("The End");

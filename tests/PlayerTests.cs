@@ -1,4 +1,4 @@
-// J13 the player: loadout, moving, firing, throwing, weapon slots, pickups, items (hits and the defeat: ResultTests).
+// The player: loadout, moving, firing, throwing, weapon slots, pickups, items (hits and the defeat: ResultTests).
 using UnityEngine;
 using Xunit;
 

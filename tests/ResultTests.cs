@@ -1,4 +1,4 @@
-// J17 sound, J18 HUD and pause, J19 results and progress.
+// Sound, the HUD and pause, results and progress.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

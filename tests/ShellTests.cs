@@ -1,4 +1,4 @@
-// J1-J4: the Game across scenes, the scene catalogue, the loading screen and saved data.
+// The Game across scenes, the scene catalogue, the loading screen and saved data.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +8,7 @@ public class ShellTests : Play
 {
     static AudioSource Music { get { return Game.I.GetComponent<AudioSource>(); } }
 
-    [Fact] // J1
+    [Fact]
     public void OneGameLivesAcrossScenesAndPlaysEachScenesMusic()
     {
         Load("Main Menu");
@@ -66,7 +66,7 @@ public class ShellTests : Play
         Assert.Equal("Redirect", Scene);
     }
 
-    [Fact] // J2
+    [Fact]
     public void CatalogueLoadsAndAddsScenesByName()
     {
         Load("Main Menu");
@@ -111,7 +111,7 @@ public class ShellTests : Play
         Assert.DoesNotContain("Error", log.ToString());
     }
 
-    [Fact] // J3
+    [Fact]
     public void LoadingScreenShowsProgressTellsAndHides()
     {
         Load("Main Menu");
@@ -153,7 +153,7 @@ public class ShellTests : Play
         Assert.Equal(Vector3.one, icon.localScale);
     }
 
-    [Fact] // J4
+    [Fact]
     public void DataSavesCurrencyIntsBoolsAndArrays()
     {
         Data.Currency = 120;

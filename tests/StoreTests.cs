@@ -1,4 +1,4 @@
-// J7: the weapon store - coins, class tabs, swipes, stats, buying, equipping and the saved loadout.
+// The weapon store - coins, class tabs, swipes, stats, buying, equipping and the saved loadout.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,7 +13,7 @@ public class StoreTests : Play
         Do("click Weapon Store", "wait 1");
     }
 
-    [Fact] // J7
+    [Fact]
     public void StoreSellsAndEquipsAWeaponThatTheArenaThenHolds()
     {
         OpenStore(100);

@@ -1,4 +1,4 @@
-// J10 campaign waves, J11 endless waves; and ArenaPlay, the arena helpers of WaveTests, EnemyTests,
+// Campaign waves, endless waves; and ArenaPlay, the arena helpers of WaveTests, EnemyTests,
 // PlayerTests, WeaponTests and ResultTests (the test's hand on the stick, and the enemies in play).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// J14 weapons, J15 projectiles and blasts, J16 pools.
+// Weapons, projectiles and blasts, pools.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
