@@ -66,7 +66,7 @@ public class ThrowableWeapon : Weapon
 	}
 
 	void Throw() {
-		if(this.amount == 0 || coolingDown) return;
+		if(this.amount == 0) return;
 
 		if(!InternalThrow()) return;
 		this.amount = Mathf.Max(this.amount-1,0);
